@@ -16,6 +16,7 @@ public static class Program
     static readonly string[] startScenes = { "Introduction", "Cave", "Street", "WindowBreak", "AngryKidRoom", "SimpleHeights" };
 
     static HashSet<string> shown = new HashSet<string>();
+    static string scene;
 
     public static int Main(string[] args)
     {
@@ -78,6 +79,13 @@ public static class Program
         do
         {
             Time.RunFrame();
+            // A scene that has just loaded shows once its objects have started, a frame later.
+            if (SceneManager.GetActiveScene().name != scene)
+            {
+                scene = SceneManager.GetActiveScene().name;
+                shown.Clear();
+                Time.RunFrame();
+            }
             List<string> screen = Screen();
             foreach (string item in screen.Where(item => !shown.Contains(item)))
             {
