@@ -188,11 +188,12 @@ public class JobTests : GameTest
         GameObject lightning = GameObject.Find("music").GetComponent<SImpleHeights>().lightning;
         List<float> flashes = new List<float>();
         bool wasOn = false;
-        while (Time.time < 15f)
+        float start = Time.time;
+        while (Time.time < start + 15f)
         {
             Time.RunFrame();
             if (lightning.activeSelf && !wasOn)
-                flashes.Add(Time.time);
+                flashes.Add(Time.time - start);
             wasOn = lightning.activeSelf;
         }
         Assert.Equal(4, flashes.Count);
