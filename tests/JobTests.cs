@@ -88,6 +88,13 @@ public class JobTests : GameTest
         Assert.Null(TextOf("Text"));
         Press(Controls.validate);
         Assert.Equal("C'est ici, il faudrait qu'on passe par cette fenêtre.", TextOf("Text"));
+        Time.Run(0.5f);
+        PressTimes(2, Controls.validate);
+        Time.Run(0.5f);
+
+        Hold(Controls.down, 1f);
+        Press(Controls.validate);
+        Assert.Null(TextOf("Text"));
     }
 
     [Fact]
@@ -159,6 +166,7 @@ public class JobTests : GameTest
     {
         EnterFight();
         Assert.Equal("Sélectionner une action pour Mushi", TextOf("action"));
+        Assert.Equal("angry kid", GameObject.Find("angry kid").GetComponent<SpriteRenderer>().sprite.name);
         Choose(0, 0);
         Choose(0, 0);
         Time.Run(0.8f);

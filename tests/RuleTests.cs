@@ -80,12 +80,6 @@ public class TranslateTests : GameTest
         Assert.Equal("FPS shoots", Translate.TranslateFoeSkill("FpsShoots"));
         Assert.Equal("Mercy", Translate.TranslateFoeSkill("Mercy"));
         Assert.Equal("Kabuto's defense harshly falls", Translate.GetBuffAction(new FightManager.BuffInfo("Kabuto", StatModifier.Stat.DEFENSE, -2)));
-    }
-
-    [Fact]
-    public void TextWithNoEntryShowsAsItIs()
-    {
-        Settings.language = "English";
         Assert.Equal("Knife throw", Translate.translate("Knife throw"));
     }
 }

@@ -27,7 +27,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
     }
 
-    public static class Physics2D
+    internal static class Physics2D
     {
         const float touchMargin = 1e-4f;
 
