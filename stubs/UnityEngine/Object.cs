@@ -55,7 +55,7 @@ namespace UnityEngine
         /// </summary>
         public static T[] FindObjectsOfType<T>() where T : Component
         {
-            return PlayerLoop.objects.Where(obj => obj.activeInHierarchy).SelectMany(obj => obj.components.OfType<T>()).ToArray();
+            return PlayerLoop.Active<T>().ToArray();
         }
     }
 
