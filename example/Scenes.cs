@@ -133,6 +133,7 @@ public static class Scenes
         windowBreak.windowBreak2 = WithSprite(Make("crack2", null, 1, 0), "window crack 2");
         windowBreak.windowBreak3 = WithSprite(Make("crack3", null, 1, 0), "window crack 3");
         windowBreak.flash = Make("flash").AddComponent<RawImage>();
+        windowBreak.flash.color = new Color(1, 1, 1, 0);
     }
 
     static void AngryKidRoom()

@@ -12,6 +12,7 @@ public class JobTests : GameTest
     public void IntroductionBookShowsFivePagesThenLoadsTheCave()
     {
         Load("Introduction");
+        Assert.Null(GameObject.Find("page1"));
         List<string> pages = new List<string>();
         for (int page = 1; page <= 5; page++)
         {

@@ -58,10 +58,12 @@ public class FighterTests : GameTest
         AngryKid kid = new AngryKid();
         List<Player> heroes = new List<Player> { new Mushi(), new Kabuto() };
         heroes[1].hp = 5;
+        heroes[1].ModifyStat(StatModifier.Stat.ATTACK, -1);
 
         kid.UseSkill(kid.ChooseSkill(heroes, Target(kid)));
         Assert.Equal(35 - 50 / 6, heroes[0].hp);
         Assert.Equal(0, heroes[1].hp);
+        Assert.Equal(0, heroes[1].statModifiers[StatModifier.Stat.ATTACK].stage);
         Assert.Equal(new[] { "Mushi", "Kabuto" }, FightManager.damageInfos.Select(damage => damage.damageReceiver));
     }
 }
@@ -161,6 +163,7 @@ public class FightTests : GameTest
     public void CursorStaysPutAtTheEndsOfAList()
     {
         EnterFight();
+        Assert.Null(TextOf("choice0"));
         Transform cursor = GameObject.Find("cursor").transform;
         Press(Controls.up);
         Assert.Equal(-2f, cursor.position.y);
@@ -173,6 +176,7 @@ public class FightTests : GameTest
         Assert.Equal(("Seduction", "Slap", ""), (TextOf("choice0"), TextOf("choice1"), TextOf("choice2")));
         Assert.Equal(-2.5f, cursor.position.y);
         Press(Controls.validate, 0.05f);
+        Assert.Null(TextOf("choice0"));
         Choose(0, 0);
         Assert.Equal("Mushi utilise Slap", TextOf("action"));
     }
