@@ -221,7 +221,7 @@ public static class Scenes
     {
         Common();
         GameObject music = Make("music");
-        SImpleHeights simpleHeights = music.AddComponent<SImpleHeights>();
+        SimpleHeights simpleHeights = music.AddComponent<SimpleHeights>();
         simpleHeights.lightning = WithSprite(Make("lightning"), "lightning");
         simpleHeights.lightning.SetActive(false);
         simpleHeights.audioManager = music.AddComponent<AudioManager>();

@@ -18,9 +18,9 @@ public class Controls : MonoBehaviour
     void FixedUpdate()
     {
         if (Input.GetKeyDown(validate))
-            isValidating = false;
-        else
             isValidating = true;
+        else
+            isValidating = false;
     }
 
     /// <summary>

@@ -62,6 +62,9 @@ public class DialogueManager : MonoBehaviour
     {
         if (deactivatedDialogues.Contains(dialogueName))
             return;
+        // DisplayDialogue would ignore this call, so a displayOnce dialogue must not be marked shown.
+        if (DialogueDisplayer.isDisplaying)
+            return;
         DialogueDisplayer.DisplayDialogue(dialogueName, completedDialogueCallback);
         if (displayOnce)
             deactivatedDialogues.Add(dialogueName);

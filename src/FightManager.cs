@@ -316,10 +316,10 @@ public class FightManager : MonoBehaviour
 		fightCanevas.SetActive(false);
 		cursor.SetActive(false);
 
-		// Alpha rises 0.0001 per frame, so the fade takes about 10000 frames.
+		// Alpha rises with game time, so the fade takes one second at any frame rate.
 		while (gameOverBackground.color.a < 1)
 		{
-			gameOverBackground.color = new Color(1, 1, 1, gameOverBackground.color.a + 0.0001f);
+			gameOverBackground.color = new Color(1, 1, 1, gameOverBackground.color.a + Time.deltaTime);
 			yield return null;
 		}
 
@@ -346,15 +346,17 @@ public class FightManager : MonoBehaviour
 			yield return KillFoe(foes[0]);
 		}
 
-		// Iterates a copy because KillPlayer removes from alivePlayers during the loop.
+		// Iterates a copy because KillPlayer removes from alivePlayers during the loop; a parallel
+		// hit may have killed a hero of the copy meanwhile.
 		foreach (Player player in alivePlayers.ToList())
 		{
-			if (player.hp == 0)
+			if (player.hp == 0 && alivePlayers.Contains(player))
 			{
 				yield return KillPlayer(player);
 			}
 		}
-		if (alivePlayers.Count == 0)
+		// GameOver hides the fight canvas at once, so a parallel hit starts no second one.
+		if (alivePlayers.Count == 0 && fightCanevas.activeSelf)
 		{
 			yield return GameOver();
 		}

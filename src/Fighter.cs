@@ -36,12 +36,11 @@ public class Fighter
 
     public void TakeDamages(int damages)
     {
-        // Damage is divided by the base defense with integer division, e.g. 48 / 4 = 12; a defense
-        // of zero throws.
-        hp -= damages / defense;
+        // Damage is divided by the modified defense with integer division, e.g. 48 / 4 = 12; a
+        // defense of zero throws.
+        hp -= damages / GetModifiedStat(StatModifier.Stat.DEFENSE);
 
-        // Exactly 0 hp does not reach Die, while FightManager still treats 0 as a kill.
-        if (hp < 0)
+        if (hp <= 0)
         {
             hp = 0;
             Die();
@@ -85,11 +84,15 @@ public class Fighter
     }
 
     public StatModifier.StatModificationResult ModifyStat(StatModifier.Stat stat, int stageModifier){
-        // Queued before the change is applied, so the display follows the request even if the
-        // stage is capped.
-        FightManager.buffInfos.Enqueue(new FightManager.BuffInfo(this.name, stat, stageModifier));
+        int previousStage = statModifiers[stat].stage;
+        StatModifier.StatModificationResult result = statModifiers[stat].ModifyStat(stageModifier);
 
-        return statModifiers[stat].ModifyStat(stageModifier);
+        // Queued with the stage's real move, so a capped change shows as it happened and a
+        // rejected one not at all.
+        if (result == StatModifier.StatModificationResult.MODIFIED)
+            FightManager.buffInfos.Enqueue(new FightManager.BuffInfo(this.name, stat, statModifiers[stat].stage - previousStage));
+
+        return result;
     }
 
     public Fighter()

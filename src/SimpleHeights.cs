@@ -6,7 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SImpleHeights : MonoBehaviour
+public class SimpleHeights : MonoBehaviour
 {
     public GameObject lightning;
 

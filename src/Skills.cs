@@ -118,9 +118,7 @@ public class Skills : MonoBehaviour
             skillAnimator = sa.GetComponent<SkillAnimator>();
         }
 
-        // Passes a tuple of object and count, while SkillAnimator.AnimateSkill takes a tuple of
-        // two strings.
-        skillAnimator.StartCoroutine("AnimateSkill", (skillAnim, nbSprites));
+        skillAnimator.StartCoroutine("AnimateSkill", (skillName, player.name));
     }
 
 
@@ -179,11 +177,11 @@ public class Skills : MonoBehaviour
     {
         int target = Random.Range(0, Player.players.Count);
 
-        while (player.hp <= 0)
+        while (Player.players[target].hp <= 0)
         {
             target = Random.Range(0, Player.players.Count);
         }
-        return player;
+        return Player.players[target];
     }
 
     private static void Graphites()

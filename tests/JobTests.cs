@@ -110,6 +110,11 @@ public class JobTests : GameTest
         Assert.Equal(1f, player.position.x, 3);
         Assert.Equal(0.5f, player.position.y, 3);
 
+        Press(Controls.validate);
+        Assert.True(Controls.isValidating);
+        Time.RunFrame();
+        Assert.False(Controls.isValidating);
+
         DialogueDisplayer.DisplayDialogue("Locked");
         Hold(Controls.left, 0.5f);
         Assert.Equal(1f, player.position.x, 3);
@@ -194,7 +199,7 @@ public class JobTests : GameTest
     public void LightningFlashesTwiceAsTheTrackPassesEachThreshold()
     {
         Load("SimpleHeights");
-        GameObject lightning = GameObject.Find("music").GetComponent<SImpleHeights>().lightning;
+        GameObject lightning = GameObject.Find("music").GetComponent<SimpleHeights>().lightning;
         List<float> flashes = new List<float>();
         bool wasOn = false;
         float start = Time.time;

@@ -50,6 +50,10 @@ public class FighterTests : GameTest
         Assert.Equal(4, kabuto.GetModifiedStat(StatModifier.Stat.ATTACK));
         kabuto.UseSkill(new Fighter.SkillInfos("Knife throw", new List<Player>(), Target(kid)));
         Assert.Equal(18 - 8 * 4 / 4, kid.hp);
+
+        kid.ModifyStat(StatModifier.Stat.DEFENSE, -1);
+        kabuto.UseSkill(new Fighter.SkillInfos("Knife throw", new List<Player>(), Target(kid)));
+        Assert.Equal(10 - 8 * 4 / 3, kid.hp);
     }
 
     [Fact]
@@ -65,6 +69,20 @@ public class FighterTests : GameTest
         Assert.Equal(0, heroes[1].hp);
         Assert.Equal(0, heroes[1].statModifiers[StatModifier.Stat.ATTACK].stage);
         Assert.Equal(new[] { "Mushi", "Kabuto" }, FightManager.damageInfos.Select(damage => damage.damageReceiver));
+    }
+}
+
+public class SkillsTests : GameTest
+{
+    [Fact]
+    public void TheTableAnimatesPlayerSkillsAndAimsAtALivingHero()
+    {
+        EnterFight();
+        Player.players[0].hp = 0;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Skills.Use("La parure", FightManager.foes[0], Player.players[0])).Wait(1000));
+
+        Skills.Use("Seduction", FightManager.foes[0], Player.players[0]);
+        Assert.Equal(3, FightManager.foes[0].attack);
     }
 }
 
@@ -140,6 +158,17 @@ public class DialogueManagerTests : GameTest
         Assert.NotNull(TextOf("Text"));
         Load("Cave");
         Assert.Null(TextOf("Text"));
+
+        Load("Street");
+        DialogueManager sign = new GameObject("sign").AddComponent<DialogueManager>();
+        sign.dialogueName = "Locked";
+        sign.displayOnce = true;
+        sign.displayOnSpawn = true;
+        Time.Run(0.5f);
+        PressTimes(6, Controls.validate);
+        Time.Run(0.5f);
+        sign.StartDialogue();
+        Assert.Equal("C'est fermé.", TextOf("Text"));
     }
 
     [Fact]
@@ -206,16 +235,30 @@ public class FightTests : GameTest
         }
         SpriteRenderer gameOver = GameObject.Find("gameOver").GetComponent<SpriteRenderer>();
         Assert.Null(GameObject.Find("fightCanvas"));
-        Assert.InRange(gameOver.color.a, 0.001f, 0.5f);
+        Assert.InRange(gameOver.color.a, 0.001f, 0.99f);
         Assert.All(Player.players, player => Assert.Equal(player.maxHp, player.hp));
 
         Press(Controls.validate);
-        Time.Run(170f);
+        Time.Run(1f);
         Assert.True(gameOver.color.a >= 1f);
         Assert.Equal("Fight", Scene);
         Press(Controls.validate);
         Time.RunFrame();
         Assert.Equal("Cave", Scene);
+    }
+
+    [Fact]
+    public void HeroesFallingToOneShotFadeToGameOverOnce()
+    {
+        EnterFight();
+        Player.players.ForEach(player => player.hp = 1);
+        Choose(1, 0);
+        Choose(1, 0);
+        SpriteRenderer gameOver = GameObject.Find("gameOver").GetComponent<SpriteRenderer>();
+        for (int frame = 0; frame < 600 && gameOver.color.a == 0; frame++)
+            Time.RunFrame();
+        Time.Run(0.5f);
+        Assert.InRange(gameOver.color.a, 0.4f, 0.6f);
     }
 }
 
