@@ -32,8 +32,7 @@ namespace UnityEngine
         public void StartCoroutine(string methodName, object value)
         {
             MethodInfo method = GetType().GetMethod(methodName, PlayerLoop.memberFlags);
-            object[] arguments = method.GetParameters().Length == 0 ? null : new[] { value };
-            StartCoroutine((IEnumerator)method.Invoke(this, PlayerLoop.memberFlags | BindingFlags.DoNotWrapExceptions, null, arguments, null));
+            StartCoroutine((IEnumerator)PlayerLoop.Call(this, method, value));
         }
 
         internal override Component CopyTo(GameObject owner)

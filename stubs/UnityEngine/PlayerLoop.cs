@@ -41,8 +41,16 @@ namespace UnityEngine
             MethodInfo method = behaviour.GetType().GetMethod(message, memberFlags);
             if (method == null || !IsLive(behaviour))
                 return;
+            Call(behaviour, method, argument);
+        }
+
+        /// <summary>
+        /// Calls the method on the behaviour, handing it the argument if it takes one.
+        /// </summary>
+        internal static object Call(MonoBehaviour behaviour, MethodInfo method, object argument)
+        {
             object[] arguments = method.GetParameters().Length == 0 ? null : new[] { argument };
-            method.Invoke(behaviour, memberFlags | BindingFlags.DoNotWrapExceptions, null, arguments, null);
+            return method.Invoke(behaviour, memberFlags | BindingFlags.DoNotWrapExceptions, null, arguments, null);
         }
 
         internal static void RunFrame()
