@@ -15,7 +15,7 @@ public class SimpleHeights : MonoBehaviour
     /// next frame; 7 likewise follows 161.
     /// </summary>
     float[] lightningTimers = new float[] { 12.7f, 14.1f, 85f, 9f, 87.3f, 161f, 7f, 163.1f };
-    int lighningIndex = 0;
+    int lightningIndex = 0;
 
     public AudioManager audioManager;
     // Start is called before the first frame update
@@ -27,10 +27,10 @@ public class SimpleHeights : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (lighningIndex < lightningTimers.Length && audioManager.GetTimer("Simple Heights") > lightningTimers[lighningIndex])
+        if (lightningIndex < lightningTimers.Length && audioManager.GetTimer("Simple Heights") > lightningTimers[lightningIndex])
         {
             StartCoroutine(Lightning());
-            lighningIndex++;
+            lightningIndex++;
         }
     }
 
