@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class Skills : MonoBehaviour
@@ -114,8 +113,7 @@ public class Skills : MonoBehaviour
 
         if (!skillAnimator)
         {
-            GameObject sa = GameObject.Find("SkillAnimator");
-            skillAnimator = sa.GetComponent<SkillAnimator>();
+            skillAnimator = GameObject.Find("SkillAnimator").GetComponent<SkillAnimator>();
         }
 
         skillAnimator.StartCoroutine("AnimateSkill", (skillName, player.name));
