@@ -78,7 +78,7 @@ public class Fighter
     public void DealDamages(Fighter attacker, int attackDamages, Fighter target)
     {
         // Skill power times modified attack, e.g. 8 × 6 = 48 for Knife throw before defense.
-        target.TakeDamages(Mathf.RoundToInt(attackDamages * attacker.GetModifiedStat(StatModifier.Stat.ATTACK)));
+        target.TakeDamages(attackDamages * attacker.GetModifiedStat(StatModifier.Stat.ATTACK));
 
         FightManager.damageInfos.Enqueue(new FightManager.DamageInfo(target.name, target.hp, target.maxHp));
     }
