@@ -96,10 +96,10 @@ public class FightManager : MonoBehaviour
 		public string statusReceiver;
 		public string statusName;
 
-		public StatusInfo(string _statusReceiver, string _iconName)
+		public StatusInfo(string _statusReceiver, string _statusName)
 		{
 			statusReceiver = _statusReceiver;
-			statusName = _iconName;
+			statusName = _statusName;
 		}
 	}
 
