@@ -4,9 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, played from its scene.
+/// Each part of the game, played from its scene.
 /// </summary>
-public class JobTests : GameTest
+public class SceneTests : GameTest
 {
     [Fact]
     public void IntroductionBookShowsFivePagesThenLoadsTheCave()
